@@ -1,0 +1,51 @@
+using UnityEngine;
+using Spine.Unity;
+
+public class PZG__Component_SpineSpeed : PZG__Componnet
+{
+    public float startScale = 0.2f;
+    public float addScale = 0.201f;
+    public float finishscale = 1f;
+    public SkeletonGraphic[] skeletonArr;
+
+    float curScale;
+
+    int sigh = 1;
+    void Start()
+    {
+        if (startScale > finishscale)
+            sigh = -1;
+
+        curScale = startScale;
+        SetScale(curScale);
+    }
+
+    public override void ActiveStuff(GameObject gameObj = null)
+    {
+       
+        curScale += addScale;
+
+        if (sigh > 0)
+        {
+            curScale = Mathf.Lerp(curScale, curScale, finishscale);
+        }
+        else
+        {
+            curScale = Mathf.Lerp(curScale, finishscale, curScale);
+        }
+        SetScale(curScale);
+
+        if (curScale > finishscale - 0.01f && curScale < finishscale + 0.01f)
+        {
+            GetComponent<PZG_Base>().PZG_End();
+        }
+    }
+
+    private void SetScale(float scale)
+    {
+        foreach (var temp in skeletonArr)
+        {
+            temp.timeScale = scale;
+        }
+    }
+}
