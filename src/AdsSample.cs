@@ -23,6 +23,9 @@ public class AdsSample : MonoBehaviour
 
 	void Start()
 	{
+		if(AdsManager.instance.IsAdsInitSucceed()) {
+			SetAdsButtonListener();
+		}
 		TimerSchedule.Schedule(this,5f,  () =>
 		{
 			Analytics.UploadAdjustUserDataToServer(nameof(AdsSample),nameof(OnAdjustServerCallback));
@@ -34,9 +37,6 @@ public class AdsSample : MonoBehaviour
 	}
 
 	private void  SetAdsButtonListener(){
-		if(AdsManager.instance.IsAdsInitSucceed()) {
-			SetAdsButtonListener();
-		}
 
 
 		AdsManager.instance.onImpressionDataCallback += args =>

@@ -15,7 +15,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using TGASDK;
 using PELRINO;
 
 public class CanvasController : YaSingleMono<CanvasController> {

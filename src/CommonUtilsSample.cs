@@ -120,7 +120,7 @@ public class CommonUtilsSample : MonoBehaviour
         string path = System.IO.Path.Combine(Application.persistentDataPath, capturePictureName);
         
        
-        PELRINO.CommonUtils.SaveMedia(nameof(CommonUtilsSample),nameof(SaveMediaCallback),path,MediaType.Picture);
+        PELRINO.CommonUtils.SaveMedia(nameof(CommonUtilsSample),nameof(SaveMediaCallback),path,MediaType.Image);
    
     }
     

@@ -83,7 +83,7 @@ public class PZG_Dop : PZG_Tap
         collision.sharedMaterial = null;
         collision.enabled = false;
         ballRigidbody.simulated = false;
-        TapCallBack tapCallBack = collision.GetComponent<TapCallBack>();
+        PZG__Componnet_TapCallBack tapCallBack = collision.GetComponent<PZG__Componnet_TapCallBack>();
         if(tapCallBack)
         {
             Destroy(tapCallBack);
