@@ -12,7 +12,9 @@ public static class Program
     {
         Scenes.RegisterAll();
         SceneManager.LoadScene(args.Length > 0 ? args[0] : "Game");
-        Engine.Frame();
+        // The first frame builds and starts the scene, the second starts what that made (the
+        // game's level), as on a device by the time anyone can tap.
+        Engine.Frames(2);
         string line;
         while ((line = Console.ReadLine()) != null)
         {
