@@ -9,15 +9,6 @@ public class SoundController : YaSingleMono<SoundController>
     public AudioClip rightClip;     //the right item is found
     public AudioClip winClip;       //the level is won
 
-    protected override void Awake()
-    {
-        base.Awake();
-        if (!audioSource)
-        {
-            audioSource = GetComponent<AudioSource>();
-        }
-    }
-
     public void PlayRightSound()
     {
         audioSource.PlayOneShot(rightClip);

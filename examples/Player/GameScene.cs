@@ -54,6 +54,7 @@ public static partial class Scenes
         new GameObject("GameRoot", typeof(GameRoot));
         new GameObject("AdsManager", typeof(PELRINO.AdsManager));
         var sound = new GameObject("SoundController", typeof(AudioSource)).AddComponent<SoundController>();
+        sound.audioSource = sound.GetComponent<AudioSource>();
         sound.rightClip = Resources.Load<AudioClip>("Sounds/right");
         sound.winClip = Resources.Load<AudioClip>("Sounds/win");
 

@@ -175,16 +175,7 @@ namespace DG.Tweening
     {
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
-            return TweenRunner.Create(target, duration, () =>
-            {
-                float from = target.color.a;
-                return f =>
-                {
-                    Color c = target.color;
-                    c.a = from + (endValue - from) * f;
-                    target.color = c;
-                };
-            });
+            return FadeColor(target, () => target.color, c => target.color = c, endValue, duration);
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
@@ -198,14 +189,19 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this Material target, float endValue, float duration)
         {
+            return FadeColor(target, () => target.color, c => target.color = c, endValue, duration);
+        }
+
+        static Tweener FadeColor(UnityEngine.Object target, Func<Color> get, Action<Color> set, float endValue, float duration)
+        {
             return TweenRunner.Create(target, duration, () =>
             {
-                float from = target.color.a;
+                float from = get().a;
                 return f =>
                 {
-                    Color c = target.color;
+                    Color c = get();
                     c.a = from + (endValue - from) * f;
-                    target.color = c;
+                    set(c);
                 };
             });
         }
@@ -219,31 +215,34 @@ namespace DG.Tweening
             });
         }
 
-        // Moves only x; the other axes keep whatever they are at each step.
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
-            return TweenRunner.Create(target, duration, () =>
-            {
-                float from = target.position.x;
-                return f =>
-                {
-                    Vector3 p = target.position;
-                    p.x = from + (endValue - from) * f;
-                    target.position = p;
-                };
-            });
+            return MoveAxis(target, true, endValue, duration);
         }
 
-        // Moves only y; the other axes keep whatever they are at each step.
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
+        {
+            return MoveAxis(target, false, endValue, duration);
+        }
+
+        // Moves only x (or y); the other axes keep whatever they are at each step.
+        static Tweener MoveAxis(Transform target, bool x, float endValue, float duration)
         {
             return TweenRunner.Create(target, duration, () =>
             {
-                float from = target.position.y;
+                float from = x ? target.position.x : target.position.y;
                 return f =>
                 {
                     Vector3 p = target.position;
-                    p.y = from + (endValue - from) * f;
+                    float v = from + (endValue - from) * f;
+                    if (x)
+                    {
+                        p.x = v;
+                    }
+                    else
+                    {
+                        p.y = v;
+                    }
                     target.position = p;
                 };
             });
