@@ -125,10 +125,7 @@ namespace com.velriria.analytics
         {
             Record("logThinkingDataEvent(" + eventName + ", " + json + ")");
             JsonObject properties = (JsonObject)superProperties.DeepClone();
-            foreach (KeyValuePair<string, JsonNode> pair in Parse(json))
-            {
-                properties[pair.Key] = pair.Value == null ? null : pair.Value.DeepClone();
-            }
+            Merge(properties, json);
             float start;
             if (timedEvents.TryGetValue(eventName, out start))
             {
@@ -152,10 +149,7 @@ namespace com.velriria.analytics
         public void setThinkingDataUserSuperProperty(string json)
         {
             Record("setThinkingDataUserSuperProperty(" + json + ")");
-            foreach (KeyValuePair<string, JsonNode> pair in Parse(json))
-            {
-                superProperties[pair.Key] = pair.Value == null ? null : pair.Value.DeepClone();
-            }
+            Merge(superProperties, json);
         }
 
         public void unSetThinkingDataUserSuperProperty(string propertyName)
@@ -169,10 +163,7 @@ namespace com.velriria.analytics
         public void setThinkingDataUserProperty(string json)
         {
             Record("setThinkingDataUserProperty(" + json + ")");
-            foreach (KeyValuePair<string, JsonNode> pair in Parse(json))
-            {
-                userProperties[pair.Key] = pair.Value == null ? null : pair.Value.DeepClone();
-            }
+            Merge(userProperties, json);
         }
 
         public void setThinkingDataUserOnce(string json)
@@ -223,6 +214,15 @@ namespace com.velriria.analytics
         }
 
         // A JSON object from the text; an empty object (and an error) when it is not one.
+        // Sets each property of the JSON object on target.
+        static void Merge(JsonObject target, string json)
+        {
+            foreach (KeyValuePair<string, JsonNode> pair in Parse(json))
+            {
+                target[pair.Key] = pair.Value == null ? null : pair.Value.DeepClone();
+            }
+        }
+
         static JsonObject Parse(string json)
         {
             try

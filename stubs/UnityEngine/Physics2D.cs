@@ -284,7 +284,7 @@ namespace UnityEngine
         // The first collider (in creation order) on a layer in the mask whose shape holds the point.
         public static Collider2D OverlapPoint(Vector2 point, int layerMask = -1)
         {
-            foreach (Collider2D c in AllColliders())
+            foreach (Collider2D c in All<Collider2D>())
             {
                 if (Participates(c) && (layerMask & (1 << c.gameObject.layer)) != 0 && Contains(c.WorldShape(), point))
                 {
@@ -305,7 +305,7 @@ namespace UnityEngine
         internal static void Step()
         {
             float dt = Time.deltaTime;
-            foreach (Rigidbody2D rb in AllBodies())
+            foreach (Rigidbody2D rb in All<Rigidbody2D>())
             {
                 if (rb && rb.simulated && rb.gameObject.activeInHierarchy)
                 {
@@ -317,7 +317,7 @@ namespace UnityEngine
 
             // Colliders that take part, with their shapes as they are after the move.
             var entries = new List<Entry>();
-            foreach (Collider2D c in AllColliders())
+            foreach (Collider2D c in All<Collider2D>())
             {
                 if (Participates(c))
                 {
@@ -395,7 +395,7 @@ namespace UnityEngine
                 return hits;
             }
             Shape2D shape = self.WorldShape();
-            foreach (Collider2D other in AllColliders())
+            foreach (Collider2D other in All<Collider2D>())
             {
                 if (ReferenceEquals(other, self) || !Participates(other))
                 {
@@ -555,38 +555,19 @@ namespace UnityEngine
             }
         }
 
-        // Every live collider in the engine's objects, in creation order.
-        static List<Collider2D> AllColliders()
+        // Every live component of type T in the engine's objects, in creation order.
+        static List<T> All<T>() where T : Component
         {
-            var all = new List<Collider2D>();
+            var all = new List<T>();
             foreach (GameObject go in Engine.Objects())
             {
                 if (go)
                 {
-                    foreach (Collider2D c in go.GetComponents<Collider2D>())
+                    foreach (T c in go.GetComponents<T>())
                     {
                         if (c)
                         {
                             all.Add(c);
-                        }
-                    }
-                }
-            }
-            return all;
-        }
-
-        static List<Rigidbody2D> AllBodies()
-        {
-            var all = new List<Rigidbody2D>();
-            foreach (GameObject go in Engine.Objects())
-            {
-                if (go)
-                {
-                    foreach (Rigidbody2D rb in go.GetComponents<Rigidbody2D>())
-                    {
-                        if (rb)
-                        {
-                            all.Add(rb);
                         }
                     }
                 }
