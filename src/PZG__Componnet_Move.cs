@@ -19,6 +19,8 @@ public class PZG__Componnet_Move : PZG__Componnet
 
     protected override void Awake()
     {
+        base.Awake();
+
         if (!target)
         {
             target = transform;

@@ -21,7 +21,7 @@ public class PZG__Componnet_RaycastOff : PZG__Componnet
                 var s = temp.transform.GetChild(0).GetComponent<Image>();
                 if (s)
                 {
-                    s.raycastTarget = true;
+                    s.raycastTarget = false;
                 }
             }
         }
