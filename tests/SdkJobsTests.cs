@@ -128,6 +128,7 @@ public class SdkJobsTests : EngineTest
         Click("AdsSample", "OnClickShowBanner");
         Engine.Frame();
         Assert.True(Ads.bannerShown && Ads.bannerTop && !s.bannerBtn.interactable && s.hideBannerBtn.interactable);
+        Assert.True(Logged("广告展示数据：{\"format\":\"splash\",\"placement\":\"bottom\"}") && Logged("用户级别的数据返回{\"format\":\"banner\",\"placement\":\"top\"}"));
         Click("AdsSample", "OnClickHideBanner");
         Assert.True(!Ads.bannerShown && s.bannerBtn.interactable && !s.hideBannerBtn.interactable);
         Click("AdsSample", "initAdjustWithAndroid");

@@ -1,7 +1,9 @@
 // Stand-in for com.velriria.ads.AdsManager, the Java side of the ad network: init, splash, banner,
 // interstitial and reward video. It answers through UnitySendMessage to the GameObject "AdsManager"
-// (method "Callback", and "GetIDCallback" for the advertising id) and prints what it does.
+// (method "Callback", "GetIDCallback" for the advertising id, and "ImpressionCallback" with the
+// format and placement of each ad shown, as JSON) and prints what it does.
 using System;
+using System.Text.Json;
 using android.app;
 using com.unity3d.player;
 using UnityEngine;
@@ -141,6 +143,7 @@ namespace com.velriria.ads
             splashShows++;
             Print("splash shown");
             Send("SPLASH_IMPRESSION");
+            SendImpression("splash", splashTop ? "top" : "bottom");
         }
 
         // Banner
@@ -157,6 +160,7 @@ namespace com.velriria.ads
             bannerTop = isTop;
             Print("banner shown at the " + (isTop ? "top" : "bottom"));
             Send("BANNER_IMPRESSION");
+            SendImpression("banner", isTop ? "top" : "bottom");
         }
 
         public void hideBanner()
@@ -205,6 +209,7 @@ namespace com.velriria.ads
             lastPlacement = placement;
             Print("interstitial shown " + placement);
             Send("INTERSTITIAL_OPEN");
+            SendImpression("interstitial", placement);
             Send("INTERSTITIAL_CLOSE");
             LoadInterstitial();
         }
@@ -263,6 +268,7 @@ namespace com.velriria.ads
             lastPlacement = placement;
             Print("reward video shown " + placement + (rewardSkipped ? ", closed before the end" : ", watched to the end"));
             Send("REWARD_OPEN");
+            SendImpression("reward_video", placement);
             Send(rewardSkipped ? "REWARD_CLOSE" : "REWARD_COMPLETE");
             LoadReward();
         }
@@ -284,6 +290,11 @@ namespace com.velriria.ads
         static void Send(string message)
         {
             UnityPlayer.UnitySendMessage("AdsManager", "Callback", message);
+        }
+
+        static void SendImpression(string format, string placement)
+        {
+            UnityPlayer.UnitySendMessage("AdsManager", "ImpressionCallback", JsonSerializer.Serialize(new { format, placement }));
         }
 
         static void Print(string text)
