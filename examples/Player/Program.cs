@@ -42,21 +42,73 @@ public static class Program
                 Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
             case "tap" when words.Length > 1:
-                GameObject target = GameObject.Find(words[1]);
+            case "drag" when words.Length > 3:
+                GameObject target = words[0] == "tap" && words.Length > 2 ? Nth(words[1], int.Parse(words[2])) : GameObject.Find(words[1]);
                 if (target == null)
                 {
                     Console.WriteLine("no active object " + words[1]);
                     return;
                 }
-                Engine.Tap(target);
+                if (words[0] == "tap")
+                {
+                    Engine.Tap(target);
+                }
+                else
+                {
+                    Drag(target, float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture));
+                }
+                // What the gesture set off (the ad network's answers) arrives in the next frame.
+                Engine.Frame();
                 break;
             case "click" when words.Length > 2:
                 Click(words[1], words[2], words.Length > 3 ? words[3] : null);
                 break;
             default:
-                Console.WriteLine("commands: screen | wait S | tap NAME | click NAME METHOD [ARG] | quit");
+                Console.WriteLine("commands: screen | wait S | tap NAME [N] | drag NAME DX DY | click NAME METHOD [ARG] | quit");
                 break;
         }
+    }
+
+    // The Nth active object of that name (1 = the first) in the order the screen prints them,
+    // under the root of the first one found.
+    static GameObject Nth(string name, int n)
+    {
+        GameObject first = GameObject.Find(name);
+        return first == null ? null : Nth(first.transform.root, name, ref n);
+    }
+
+    static GameObject Nth(Transform t, string name, ref int n)
+    {
+        if (!t.gameObject.activeSelf)
+        {
+            return null;
+        }
+        if (t.name == name && --n == 0)
+        {
+            return t.gameObject;
+        }
+        foreach (Transform child in t)
+        {
+            GameObject found = Nth(child, name, ref n);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    // Presses on the object, moves the pointer dx, dy screen pixels in four frames, then releases.
+    static void Drag(GameObject target, float dx, float dy)
+    {
+        Camera cam = Camera.main;
+        Vector3 start = cam.WorldToScreenPoint(target.transform.position);
+        Engine.Press(target);
+        for (int i = 1; i <= 4; i++)
+        {
+            Engine.MoveTo(cam.ScreenToWorldPoint(start + new Vector3(dx, dy, 0) * i / 4));
+        }
+        Engine.Release();
     }
 
     // Does what a UI button bound to METHOD of NAME's scripts does, then runs the frame.
