@@ -143,11 +143,6 @@ namespace UnityEngine
             Engine.AddInvoke(this, methodName, time);
         }
 
-        public void CancelInvoke()
-        {
-            Engine.CancelInvokes(this);
-        }
-
         public static void print(object message)
         {
             Debug.Log(message);

@@ -301,11 +301,6 @@ namespace UnityEngine
             invokes.Add((mb, method, Time.time + delay - 0.0001f));
         }
 
-        internal static void CancelInvokes(MonoBehaviour mb)
-        {
-            invokes.RemoveAll(i => ReferenceEquals(i.mb, mb));
-        }
-
         // ---- activation and destruction ----
 
         internal static void Activate(Component c)

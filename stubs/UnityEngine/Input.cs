@@ -73,11 +73,6 @@ namespace UnityEngine
             get { return (Touch[])touchArray.Clone(); }
         }
 
-        public static Touch GetTouch(int index)
-        {
-            return touchArray[index];
-        }
-
         internal static void Press(int button)
         {
             held[button] = true;

@@ -301,12 +301,6 @@ namespace UnityEngine
 
         // Halves round to the even neighbour, as in Unity.
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
-
-        // Equal within a small relative tolerance.
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-        }
     }
 
     public static class Random
@@ -408,13 +402,6 @@ namespace UnityEngine
         public Vector3 extents { get { return size * 0.5f; } }
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
-
-        // Touching edges count as intersecting.
-        public bool Intersects(Bounds other)
-        {
-            Vector3 a0 = min, a1 = max, b0 = other.min, b1 = other.max;
-            return a0.x <= b1.x && a1.x >= b0.x && a0.y <= b1.y && a1.y >= b0.y && a0.z <= b1.z && a1.z >= b0.z;
-        }
 
         // Edges included.
         public bool Contains(Vector3 point)
