@@ -17,11 +17,16 @@ public class CommonUtilsSample : MonoBehaviour
         ScreenCapture.CaptureScreenshot(captureImageName, 2);
         string path = System.IO.Path.Combine(Application.persistentDataPath, captureImageName);
         
-        if (!System.IO.File.Exists(path))
+        // The screenshot is written at the end of this frame: check and share in the next one.
+        TimerSchedule.Schedule(this, 0, () =>
         {
-            PELRINO.CommonUtils.ShowToast("文件不存在");
-        }
-        PELRINO.CommonUtils.ShareInstagram(nameof(CommonUtilsSample),nameof(ShareInstagramCallback),path );
+            if (!System.IO.File.Exists(path))
+            {
+                PELRINO.CommonUtils.ShowToast("文件不存在");
+                return;
+            }
+            PELRINO.CommonUtils.ShareInstagram(nameof(CommonUtilsSample),nameof(ShareInstagramCallback),path );
+        });
     }
     
     void ShareInstagramCallback(string message)
@@ -61,11 +66,15 @@ public class CommonUtilsSample : MonoBehaviour
     {
         ScreenCapture.CaptureScreenshot(captureImageName, 2);
         string path = System.IO.Path.Combine(Application.persistentDataPath, captureImageName);
-        if (!System.IO.File.Exists(path))
+        TimerSchedule.Schedule(this, 0, () =>
         {
-            PELRINO.CommonUtils.ShowToast("文件不存在");
-        }
-        PELRINO.CommonUtils.ShareNative(nameof(CommonUtilsSample),nameof(ShareMoreInLocalCallback), path, "");
+            if (!System.IO.File.Exists(path))
+            {
+                PELRINO.CommonUtils.ShowToast("文件不存在");
+                return;
+            }
+            PELRINO.CommonUtils.ShareNative(nameof(CommonUtilsSample),nameof(ShareMoreInLocalCallback), path, "");
+        });
     }
 
     void ShareMoreInLocalCallback(string msg)
@@ -120,7 +129,7 @@ public class CommonUtilsSample : MonoBehaviour
         string path = System.IO.Path.Combine(Application.persistentDataPath, capturePictureName);
         
        
-        PELRINO.CommonUtils.SaveMedia(nameof(CommonUtilsSample),nameof(SaveMediaCallback),path,MediaType.Image);
+        TimerSchedule.Schedule(this, 0, () => PELRINO.CommonUtils.SaveMedia(nameof(CommonUtilsSample),nameof(SaveMediaCallback),path,MediaType.Image));
    
     }
     
@@ -143,7 +152,7 @@ public class CommonUtilsSample : MonoBehaviour
     
     public void OpenStore()
     {
-        CommonUtils.OpenAndroidAppStore("com.talranor.color.paint.cn", "http://downloads.example/colorpaint/apk/paintColor_20200313_test_02.apk");
+        CommonUtils.OpenAndroidAppStore("com.talranor.color.paint.cn", "https://downloads.example/colorpaint/apk/paintColor_20200313_test_02.apk");
     }
     
     
@@ -170,7 +179,7 @@ public class CommonUtilsSample : MonoBehaviour
     
     public void DownloadPromotionUrl()
     {
-        PELRINO.CommonUtils.DownLoadAndroidApk("http://downloads.example/colorpaint/apk/paintColor_20200313_test_02.apk");
+        PELRINO.CommonUtils.DownLoadAndroidApk("https://downloads.example/colorpaint/apk/paintColor_20200313_test_02.apk");
         
     }
 

@@ -299,6 +299,8 @@ public class SdkJobsTests : EngineTest
     public void CommonUtilsSampleButtonsReachTheDevice()
     {
         Menu("OnClickUtilsSampleBtn");
+        // The screenshot that share and save send is the one the press takes, written as its frame ends.
+        System.IO.File.Delete(System.IO.Path.Combine(Application.persistentDataPath, "test_image.png"));
         Click("CommonUtilsSample", "Vibrator CopyTextToClipboard CheckAndroidPermission RequestAndroidPermission "
             + "CheckAndroidPermission IsAppInstall GetChannelName GetVerName GetVersionCode OpenStore DownloadPromotionUrl SendEmail "
             + "ShareInstagram ShareMoreInLocal SaveVideo RequestIosCameraPermission RequestIosAlbumPermission RequestIosIDFAPermission "
@@ -308,9 +310,9 @@ public class SdkJobsTests : EngineTest
         Assert.Equal("未拥有本地存储权限|已经拥有本地存储权限|是否安装app:False|获取清单文件值为：google|获取应用的版本名称 :1.0.0"
             + "| 获取应用的版本号 :1|=====结果:分享成功", string.Join("|", Device.toasts));
         Assert.Equal(("com.talranor.color.paint.cn", Device.shopUrl), (Device.shopPackage, Assert.Single(Device.downloads)));
-        Assert.EndsWith("/paintColor_20200313_test_02.apk", Device.shopUrl);
+        Assert.Equal("https://downloads.example/colorpaint/apk/paintColor_20200313_test_02.apk", Device.shopUrl);
         Assert.True(Device.downloadRegistered && Device.shared.Count == 2 && Device.savedMedia.Count == 1);
-        Assert.True(Logged("OpenURL mailto:tester@mail.example?subject=主题&body=test_project"));
+        Assert.True(Logged("OpenURL mailto:tester@mail.example?subject=%E4%B8%BB%E9%A2%98&body=test_project"));
         Assert.True(Logged("返回的代码：0") && Logged("====保存成功") && Logged("save image") && Logged("是否为刘海平手机False"));
         Assert.Equal(4, Engine.Logs.Count(l => l == "当前平台调用无效"));
     }

@@ -26,6 +26,12 @@ namespace PELRINO
             {
                 instance = this;
             }
+            else
+            {
+                // The manager from an earlier load lives on; this copy goes.
+                Destroy(gameObject);
+                return;
+            }
 
             DontDestroyOnLoad(this.gameObject);
 

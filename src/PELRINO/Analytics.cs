@@ -127,10 +127,14 @@ namespace PELRINO
 
         /// <summary>
         /// Reads the distinct id back synchronously as the string returned by
-        /// getThinkingDataDistinctId.
+        /// getThinkingDataDistinctId, or an empty string when the Java object is missing.
         /// </summary>
         public static string getThinkDataDistinctId()
         {
+            if (AnalyitcsInstance == null)
+            {
+                return string.Empty;
+            }
             return AnalyitcsInstance.Call<string>("getThinkingDataDistinctId");
         }
 

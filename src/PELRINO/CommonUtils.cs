@@ -35,17 +35,17 @@ namespace PELRINO
 
         public static void SendEmail(string recipients, string subjects, string productName)
         {
-            // Builds a mailto URL by plain concatenation with no encoding step. For recipients R,
+            // Builds a mailto URL with the subject and body percent-encoded. For recipients R,
             // subjects S and productName P it opens mailto:R?subject=S&body=P through the system
             // URL handler.
-            Application.OpenURL("mailto:" + recipients + "?subject=" + subjects + "&body=" + productName);
+            Application.OpenURL("mailto:" + recipients + "?subject=" + System.Uri.EscapeDataString(subjects) + "&body=" + System.Uri.EscapeDataString(productName));
         }
 
         public static void SendEmail(string gameObjectName, string gameFuncName, string recipients, string subjects, string productName)
         {
             // Opens the same mailto URL as the three-argument overload and does not go through the
             // Java helper.
-            Application.OpenURL("mailto:" + recipients + "?subject=" + subjects + "&body=" + productName);
+            Application.OpenURL("mailto:" + recipients + "?subject=" + System.Uri.EscapeDataString(subjects) + "&body=" + System.Uri.EscapeDataString(productName));
         }
 
         public static void ShareNative(string gameObjectName, string gameFuncName, string path, string title)

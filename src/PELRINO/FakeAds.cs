@@ -26,6 +26,7 @@ namespace PELRINO
         public bool isCompleteWatchRewardVideo;
 
         private bool isStop = false;
+        private Coroutine countDown;
         
         private void Start()
         {
@@ -99,7 +100,12 @@ namespace PELRINO
         {
             RewardVideo.SetActive(true); 
             AdsManager.instance.onRewardOpen?.Invoke();
-            StartCoroutine(StartCountDownTime());
+            // A countdown left from a video closed early must not finish this one.
+            if (countDown != null)
+            {
+                StopCoroutine(countDown);
+            }
+            countDown = StartCoroutine(StartCountDownTime());
         }
         
         /// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's TextAsset, Resources (files under Resources/ beside the program, blank
 // placeholder sprites and clips, host-registered prefabs), PlayerPrefs (kept in a file under
-// Application.persistentDataPath) and ScreenCapture (writes a blank PNG).
+// Application.persistentDataPath) and ScreenCapture (writes a blank PNG at the end of the frame).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -160,13 +160,31 @@ namespace UnityEngine
             0xAE, 0x42, 0x60, 0x82
         };
 
-        // A relative name is saved under Application.persistentDataPath, as on a device.
+        static readonly List<string> pending = new List<string>();
+
+        // A relative name is saved under Application.persistentDataPath, as on a device, once the
+        // frame ends.
         public static void CaptureScreenshot(string filename, int superSize)
         {
-            string path = Path.Combine(Application.persistentDataPath, filename);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllBytes(path, BlankPng);
-            Debug.Log("ScreenCapture saved " + path);
+            pending.Add(Path.Combine(Application.persistentDataPath, filename));
+        }
+
+        // The end of the frame in which the captures were asked for: the engine calls it before
+        // the next frame.
+        internal static void EndOfFrame()
+        {
+            foreach (string path in pending)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllBytes(path, BlankPng);
+                Debug.Log("ScreenCapture saved " + path);
+            }
+            ResetState();
+        }
+
+        internal static void ResetState()
+        {
+            pending.Clear();
         }
     }
 }

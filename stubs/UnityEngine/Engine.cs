@@ -127,6 +127,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            ScreenCapture.EndOfFrame();
             Time.frameCount++;
             Time.time = Time.frameCount * Time.deltaTime;
             if (pendingScene != null)
@@ -685,6 +686,7 @@ namespace UnityEngine
             DG.Tweening.TweenRunner.ResetState();
             PlayerPrefs.ResetState(!keepPrefs);
             Resources.ResetState();
+            ScreenCapture.ResetState();
             com.unity3d.player.UnityPlayer.ResetState();
         }
     }
