@@ -16,7 +16,7 @@ public class DragAble : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         Vector3 curpos = Camera.main.ScreenToWorldPoint(eventData.position);
         curpos.z = 0;
         offset = transform.position - curpos;//记录鼠标位置跟图片位置的偏差
-        transform.position = curpos;//再校正位置，防止拖动坐标跳变
+        transform.position = curpos + (Vector3)offset;//再校正位置，防止拖动坐标跳变
     }
 
     public void OnDrag(PointerEventData eventData)

@@ -48,8 +48,8 @@ public class Drawable : PZG_Base {
     Color[] clean_colours_array;       //Array of just the reset colour - repopulated on script enable to allow us to quickly reset canvas
     Color transparent;                 //Colour of 0 alpha - used to erase
     /// <summary>
-    /// Working copy of the mask, read back at every brush call. It is null until the first stroke,
-    /// which GetPaintPercent reads as 0.
+    /// Working copy of the mask, read back at every brush call. It is null until the first stroke
+    /// of each session, which GetPaintPercent reads as 0.
     /// </summary>
     Color32[] cur_colors;              //Current colours on canvas
     bool mouse_was_previously_held_down = false;    //Used to work out if we should stop drawing again
@@ -325,7 +325,13 @@ public class Drawable : PZG_Base {
         // GetPixels32 needs the sprite texture to be readable.
         orig_Colors = sr.sprite.texture.GetPixels32();
 
-        // Integer division sets the size, so a 1000×800 texture gives a 333×266 mask.
+        // Integer division sets the size, so a 1000×800 texture gives a 333×266 mask. The mask of
+        // an earlier session is released first, and its strokes are forgotten.
+        if (drawable_texture != null)
+        {
+            Destroy(drawable_texture);
+        }
+        cur_colors = null;
         drawable_texture = new Texture2D((sr.sprite.texture.width/divNum), (sr.sprite.texture.height/divNum), TextureFormat.Alpha8, false);
         myMat.SetTexture("_ClearTex", drawable_texture);
 
@@ -354,14 +360,15 @@ public class Drawable : PZG_Base {
         int total = 0;
         int clear = 0;
 
-        // Mask index i is matched to original index i*ratio. A 300×300 sprite has a 100×100 mask,
-        // giving ratio 9, so mask index 5 reads original index 45.
-        int ratio = orig_Colors.Length/cur_colors.Length;
+        // Mask pixel (x, y) is matched to original pixel (x*divNum, y*divNum). A 300×300 sprite has
+        // a 100×100 mask, so mask index 105, pixel (5, 1), reads original index 915, pixel (15, 3).
+        int maskWidth = drawable_texture.width;
+        int origWidth = sr.sprite.texture.width;
         // Samples every fifth mask pixel. A sample counts only if its original pixel has alpha of
         // 128 or more, and it counts as cleared if its mask alpha is 10 or less.
         for (int i = 0; i < cur_colors.Length; i += 5)
         { 
-            if(orig_Colors[i * ratio].a >= 128)
+            if(orig_Colors[(i / maskWidth) * divNum * origWidth + (i % maskWidth) * divNum].a >= 128)
             {
                 total += 1;
                 if(cur_colors[i].a <= 10)

@@ -130,6 +130,7 @@ public class PZG_Base : MonoBehaviour,IPointerDownHandler,IPointerUpHandler,IPoi
     public void OnPointerUp(PointerEventData eventData)
     {
         OnTapThenReleaseCallBack();
+        isTaping = false;
     }
     public void OnCall(GameObject obj)
     {

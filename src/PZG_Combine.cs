@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class PZG_Combine : PZG_Base,IPZG_OnUse
@@ -20,9 +21,10 @@ public class PZG_Combine : PZG_Base,IPZG_OnUse
         }
         ContactFilter2D filter = new ContactFilter2D();
         filter.useTriggers = true;
-        int hits = col1.OverlapCollider(filter, new Collider2D[] { col2 });
-        print(hits);
-        if(hits>0)
+        List<Collider2D> hits = new List<Collider2D>();
+        col1.OverlapCollider(filter, hits);
+        print(hits.Count);
+        if(hits.Contains(col2))
         {
             PZG_End();
         }

@@ -48,7 +48,7 @@ public class PZG_ItemsCombine : PZG_Base
     }
     void RefreshImg()
     {
-        if (index < 0 || index > images.Length)
+        if (index < 0 || index >= images.Length)
         {
             Debug.LogWarning("images length error");
             return;

@@ -29,7 +29,7 @@ public class PZG__Component_SpinePlayOne : PZG__Componnet
 
         foreach (var skeleton in skeletonArr)
         {
-            if (forceStopBefore || skeleton.AnimationState.GetCurrent(0).IsComplete)
+            if (forceStopBefore || (skeleton.AnimationState.GetCurrent(0)?.IsComplete ?? true))
             {
                 var keyCallback = skeleton.AnimationState.SetAnimation(0, animName, loop);
                 keyCallback.Complete += a =>

@@ -27,11 +27,11 @@ public class PZG__Component_SpineSpeed : PZG__Componnet
 
         if (sigh > 0)
         {
-            curScale = Mathf.Lerp(curScale, curScale, finishscale);
+            curScale = Mathf.Min(curScale, finishscale);
         }
         else
         {
-            curScale = Mathf.Lerp(curScale, finishscale, curScale);
+            curScale = Mathf.Max(curScale, finishscale);
         }
         SetScale(curScale);
 

@@ -33,7 +33,7 @@ public class PZG__Componnet_ChangeImgArr : PZG__Componnet
         {
             stay += tiemSTay;
 
-            if (stay >= addDis)
+            if (stay >= addDis || i == temp.Count - 1)
             {
                 selfImg.sprite = temp[i].sprite;
                 break;

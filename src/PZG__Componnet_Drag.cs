@@ -30,7 +30,7 @@ public class PZG__Componnet_Drag : PZG__Componnet
     {
         base.ActiveStuff();
 
-        origPos = transform.position;
+        origPos = dragObj.position;
         StartCoroutine(Draging());
     }
 
@@ -54,7 +54,7 @@ public class PZG__Componnet_Drag : PZG__Componnet
                 //离开屏幕以后直接结束
                 if (releaseBack)
                 {
-                    transform.position = origPos;
+                    dragObj.position = origPos;
                     break;
                 }
                 break;

@@ -44,6 +44,7 @@ public class PZG__Componnet_OnDrag : PZG__Componnet
             if (origDis - dis > moveDis)
             {
                 pzg.OnCall(gameObject);
+                break;
             }
         } while (true);
     }

@@ -44,12 +44,18 @@ public class PZG__Componnet_OnScale : PZG__Componnet
                 if (dis > origDis)
                 {
                     if (moveFar)
+                    {
                         pzg.OnCall(gameObject);
+                        break;
+                    }
                 }
                 else
                 {
                     if (!moveFar)
+                    {
                         pzg.OnCall(gameObject);
+                        break;
+                    }
                 }
             }
         } while (true);

@@ -22,7 +22,7 @@ public class PZG__Componnet_RememberSetUp : PZG__Componnet
         itemArr.Shuffle();
         var count = 0;
 
-        for (int i = 0; i < itemArr.Count; i+=2)
+        for (int i = 0; i + 1 < itemArr.Count; i+=2)
         {
             SetCompare(itemArr[i], sprites[count]);
             SetCompare(itemArr[i+1], sprites[count]);

@@ -94,9 +94,8 @@ public class PaintPanel : YaSingleMono<PaintPanel>, IPointerDownHandler, IPointe
     /// <summary> 随手指画一个点 </summary>
     private void PaintOnePoint(Vector3 curPaintPos)
     {
-        // Each point is stored twice, and the whole list is resent to the LineRenderer on every
-        // call. Both lastPaintPos and lastPos move to this point.
-        drawPoints.Add(curPaintPos);
+        // The whole list is resent to the LineRenderer on every call. Both lastPaintPos and
+        // lastPos move to this point.
         drawPoints.Add(curPaintPos);
         line.positionCount = drawPoints.Count;
 

@@ -156,6 +156,7 @@ public class YaSelectContainer : MonoBehaviour
         this.indexX = indexX;
         this.indexY = indexY;
         this.isEdge = isEdge;
+        emojiSprite.sprite = sprite;
     }
 
     public void OnPointerEnter()

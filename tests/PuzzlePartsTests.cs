@@ -64,6 +64,7 @@ public class PuzzlePartsTests : EngineTest
         one.skeletonArr = Arr(one);
         var speed = Sk<PZG__Component_SpineSpeed>("Speed", GameState.Tap);
         speed.skeletonArr = Arr(speed);
+        speed.addScale = .3f;
         var ps = Pzg<PZG_PlaySpine>(new GameObject("PlaySpine"));
         ps.gameObject.AddComponent<SkeletonGraphic>();
         var bare = Pzg<PZG_PlaySpine>(new GameObject("Bare"));
@@ -81,14 +82,13 @@ public class PuzzlePartsTests : EngineTest
         Assert.Equal("Play [SkeletonGraphic anim=3 loop]", Line("Play"));
         Assert.True(Ended(play.gameObject) && Ended(one.gameObject) && Ended(ps.gameObject));
         Assert.False(Ended(loop.gameObject));
-        for (int i = 0; i < 3; i++)
-        {
-            Engine.Tap(speed.gameObject);
-        }
+        Engine.Tap(speed.gameObject);
+        Engine.Tap(speed.gameObject);
         Assert.Equal("Speed [SkeletonGraphic anim=none timeScale=0.8]", Line("Speed"));
         Assert.False(Ended(speed.gameObject));
+        // A step past the finish scale stops at it.
         Engine.Tap(speed.gameObject);
-        Assert.Equal("Speed [SkeletonGraphic anim=none timeScale=1]", Line("Speed"));
+        Assert.Equal(1, speed.skeletonArr[0].timeScale);
         Assert.True(Ended(speed.gameObject));
     }
 
@@ -138,6 +138,7 @@ public class PuzzlePartsTests : EngineTest
         Cam();
         var lockGo = Obj("Lock", 0, 3, null, true);
         var combine = Pzg<PZG_Combine>(lockGo);
+        Obj("Nail", .5f, 3, null, true);
         var key = Obj("Key", 2, 3, null, true);
         combine.col2 = key.GetComponent<Collider2D>();
         Part<PZG__Componnet_Drag>(key, GameState.Tap);
@@ -225,11 +226,13 @@ public class PuzzlePartsTests : EngineTest
         Engine.MoveTo(new Vector3(0, 0, 0));
         Engine.MoveTo(new Vector3(2, 0, 0));
         var line = dop.paintPanel.line;
-        Assert.Equal(.2f, Vector3.Distance(line.GetPosition(0), line.GetPosition(2)), 2);
-        Assert.Equal(.2f, Vector3.Distance(line.GetPosition(10), line.GetPosition(12)), 2);
-        Assert.InRange(line.GetPosition(line.positionCount - 1).x, 1.75f, 2);
+        Assert.Equal(.2f, Vector3.Distance(line.GetPosition(0), line.GetPosition(1)), 2);
+        Assert.Equal(.2f, Vector3.Distance(line.GetPosition(5), line.GetPosition(6)), 2);
+        Vector3 end = line.GetPosition(line.positionCount - 1);
+        Assert.InRange(end.x, 1.75f, 2);
         Assert.Equal(2 * line.positionCount, poly.GetPath(0).Length);
         Assert.Equal(line.startWidth, poly.bounds.size.y, 3);
+        Assert.True(poly.OverlapPoint(end + new Vector3(-.01f, line.startWidth / 4, 0)));
         Assert.Equal(3, ball.transform.position.y);
         Engine.Release();
         Assert.Contains("draw finish", Engine.Logs);
@@ -267,8 +270,12 @@ public class PuzzlePartsTests : EngineTest
     {
         Cam();
         var tex = new Texture2D(300, 300);
+        // Only the left half of the card's picture is opaque: that half is what must be cleared.
         var px = new Color32[90000];
-        System.Array.Fill(px, new Color32(0, 0, 0, 255));
+        for (int i = 0; i < px.Length; i++)
+        {
+            px[i] = new Color32(0, 0, 0, (byte)(i % 300 < 150 ? 255 : 0));
+        }
         tex.SetPixels32(px);
         var go = Obj("Card", 0, 0, null, true);
         go.layer = 3;
@@ -290,19 +297,24 @@ public class PuzzlePartsTests : EngineTest
         Engine.Tap(go);
         var mask = ((Texture2D)sr.material.GetTexture("_ClearTex")).GetPixels32();
         Assert.True(mask[5050].a == 0 && mask[0].a == 255 && mask[9999].a == 255);
-        Assert.InRange(card.GetPaintPercent(), .25f, .32f);
+        Assert.InRange(card.GetPaintPercent(), .2f, .3f);
         Assert.False(Ended(go));
         Engine.Press(go);
-        foreach (var p in new[] { (-1, -1), (1, -1), (1, 1), (-1, 1), (-1, -1) })
+        foreach (var p in new[] { (-1, -1.5f), (-1, 1.5f) })
         {
             Engine.MoveTo(new Vector3(p.Item1, p.Item2, 0));
         }
+        Assert.Equal(1, card.GetPaintPercent());
         Assert.False(Ended(go));
         Engine.Release();
         Assert.True(Ended(go));
         Assert.Contains("little game win", Engine.Logs);
         Assert.Equal(1, sr.material.GetInt("_AllClear"));
         Assert.False(card.canPaint);
+        // A new session starts with a clean mask: a release before any stroke wins nothing.
+        card.PZG_Start();
+        Engine.Tap(off);
+        Assert.False(Ended(go));
     }
 
     [Fact]
@@ -314,6 +326,9 @@ public class PuzzlePartsTests : EngineTest
         {
             t[i] = Obj("T" + i, i).AddComponent<YaSelectContainer>();
         }
+        t[0].emojiSprite = Obj("Emoji").GetComponent<Image>();
+        t[0].SetUp(Resources.Load<Sprite>("Smile"), 1, 2, false);
+        Assert.Equal("Smile", t[0].emojiSprite.sprite.name);
         t[0].OnPointDownEvent += c => events.Add("down " + c.name);
         t[0].OnPointEnterEvent += c => events.Add("enter " + c.name);
         LineRenderer Link(int a)
