@@ -93,7 +93,7 @@ public class BtnShowHint : YaSingleMono<BtnShowHint>
 
         TGAEvent.TrackCommonEvent("ad_show2");
         Show();
-        PlayerPrefs.SetInt("HintCount", hint_Count + 2);
+        PlayerPrefs.SetInt("HintCount", PlayerPrefs.GetInt("HintCount", GameRoot.ItemDefaultCount) + 2);
         Refresh();
     }
 
@@ -119,7 +119,7 @@ public class BtnShowHint : YaSingleMono<BtnShowHint>
         if (ta != null)
         {
             string[] split = ta.text.Split(';');
-            hintText.text = split[2];
+            hintText.text = split.Length > 2 ? split[2] : "";
         }
     }
 

@@ -140,8 +140,8 @@ public class CanvasController : YaSingleMono<CanvasController> {
 			&& currentLevelIndex >= GameRoot.RewardStartLevel) {
 			// The close action is registered before showing so BeginGame runs once the ad closes.
 			// The return keeps the level from being built twice.
-			AdsReflection.AddInterstitialCloseAction(OnInterCompleteCallback);
 			if (AdsReflection.IsAvailableInterstitial()) {
+				AdsReflection.AddInterstitialCloseAction(OnInterCompleteCallback);
 				lastShowAds = Time.time;
 				Debug.Log("插屏广告开始播放");
 
@@ -182,12 +182,12 @@ public class CanvasController : YaSingleMono<CanvasController> {
 		titleText.text = "";
 		winText.text = "";
 		// The hint file is optional. Its text is split on ';' into title and win text, so "Find
-		// it; Well done " gives "Find it" and "Well done".
+		// it; Well done " gives "Find it" and "Well done"; a text with no ';' is all title.
 		var hintTxt = Resources.Load<TextAsset> ("Hints/" + allBrainLevels [realLevelIndex]);
 		if (hintTxt) {
 			string[] _tempStuff = hintTxt.text.Split (';');
 			titleText.text = _tempStuff [0];
-			winText.text = _tempStuff[1].Trim();
+			winText.text = _tempStuff.Length > 1 ? _tempStuff[1].Trim() : "";
 		}
 
 		var tempGo = Resources.Load<GameObject>("BrainLevels/" + allBrainLevels[realLevelIndex]);
@@ -292,15 +292,17 @@ public class CanvasController : YaSingleMono<CanvasController> {
 			winSkeleton.AnimationState.SetAnimation (0, "2", false);
 			winSkeleton.AnimationState.AddAnimation (0, "3", true, 0f);
 			// The coroutine waits until End has fired twice on this animation state.
-			winSkeleton.AnimationState.End += delegate(Spine.TrackEntry obj) {
+			Spine.AnimationState.TrackEntryDelegate onEnd = delegate(Spine.TrackEntry obj) {
 				count++;
 				if (count > 1) {
 					finish = true;
 				}
 			};
+			winSkeleton.AnimationState.End += onEnd;
 			do {
 				yield return null;
 			} while (!finish);
+			winSkeleton.AnimationState.End -= onEnd;
 		} else {
 			// The hide branch resets the skeleton to animation "1" and removes one child under
 			// toFindBone.

@@ -76,7 +76,7 @@ public class PZG_LevelStartBrain : PZG_LevelStart
         float speed = 25;
         float result = distance / speed;
         findGuang.transform.DOMove(toFindIcon.transform.position,result);
-        findGuang.transform.DOScale(result, 1).SetEase(Ease.Linear);
+        findGuang.transform.DOScale(1, result).SetEase(Ease.Linear);
         toFindImg.transform.SetParent(toFindIcon.transform);
         toFindImg.transform.DOLocalMove(Vector3.zero, result);
         toFindImg.transform.DOScale(1, result).SetEase(Ease.Linear);

@@ -178,6 +178,17 @@ public class GameJobsTests : EngineTest
             Assert.Equal("2", Txt("NumText"));
             BtnShowHint.Instance.AddHintCount(3);
             Assert.Equal("5", Txt("NumText"));
+            // A hint file with no ';' is all title: its level still begins, with no win text or hint.
+            System.IO.File.WriteAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", "Hints", "Level_Plain.txt"), "Find the pear");
+            Engine.RegisterPrefab("BrainLevels/Level_Plain", Resources.Load<GameObject>("BrainLevels/Level_Apple"));
+            Cc.allBrainLevels.Add("Level_Plain");
+            Menu.curLevelIndex = 4;
+            Cc.StartNextLevel();
+            Engine.Frame();
+            Assert.Equal(("Level 4", "Find the pear", "", 1), (Txt("LevelTitle"), Txt("TitleText"), Txt("WinText"), Cc.curLevelBase.childCount));
+            Tap("BtnShowHint");
+            Assert.Equal((1f, ""), (hintUI.alpha, Txt("HintText")));
+            Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
         }
         finally
         {
@@ -249,6 +260,7 @@ public class GameJobsTests : EngineTest
             Assert.Equal(2, Count("[isCanShow"));
             Assert.Equal("Level 2", Txt("LevelTitle"));
             Assert.Equal(1, Ads.instance().interstitialShows);
+            Assert.Null(PELRINO.AdsManager.instance.onInterstitialClose);
         }
         finally
         {
