@@ -65,10 +65,10 @@ public class BtnShowHint : YaSingleMono<BtnShowHint>
         }
         else
         {
-            AdsReflection.AddRewardCompleteAction(OnRewardCompleteCallback);
-
             if (AdsReflection.IsAvailableReward())
             {
+                AdsReflection.AddRewardCompleteAction(OnRewardCompleteCallback);
+
                 // 显示广告
                 YaSingleMono<CanvasController>.Instance.lastShowAds = Time.time;
 
