@@ -1,4 +1,4 @@
-// The game's jobs (J1-J10) from the Player's Game scene as a player runs them; the find-items mode,
+// The game's jobs from the Player's Game scene as a player runs them; the find-items mode,
 // which that scene does not hold, from scene code beside it.
 using System.Collections.Generic;
 using System.Linq;
@@ -46,7 +46,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J1_StartBeginsLevelOneOfTheList()
+    public void StartBeginsLevelOneOfTheList()
     {
         Play();
         Assert.Equal(new[] { "Level_Apple", "Level_Cat", "Level_Moon" }, Cc.allBrainLevels);
@@ -64,7 +64,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J1_MissingOrEmptyListStartsNothing()
+    public void MissingOrEmptyListStartsNothing()
     {
         Scenes.BuildGame();
         Go("GameRoot").GetComponent<GameRoot>().levelListPath = "NoSuchList";
@@ -78,7 +78,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J2_TapOnToFindWinsAndOtherDoesNot()
+    public void TapOnToFindWinsAndOtherDoesNot()
     {
         Play();
         GameObject level = Cc.curLevelBase.GetChild(0).gameObject;
@@ -105,7 +105,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J3_NextPrevBackToMenuAndPickACell()
+    public void NextPrevBackToMenuAndPickACell()
     {
         Play();
         Win();
@@ -130,7 +130,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J4_LoseOverlayAndWrongMark()
+    public void LoseOverlayAndWrongMark()
     {
         Play();
         GameObject level = Cc.curLevelBase.GetChild(0).gameObject;
@@ -152,7 +152,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J5_HintsSpendThenRewardVideo()
+    public void HintsSpendThenRewardVideo()
     {
         int saved = GameRoot.ItemDefaultCount;
         GameRoot.ItemDefaultCount = 1;
@@ -197,7 +197,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J6_InterstitialBeforeLevelTwoThenTheLevel()
+    public void InterstitialBeforeLevelTwoThenTheLevel()
     {
         Play();
         Assert.Equal(0, Count("[isCanShow"));
@@ -212,7 +212,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J6_CounterFollowsStartLevelComment()
+    public void CounterFollowsStartLevelComment()
     {
         float freq = GameRoot.ShowAdsTimeFreq;
         GameRoot.ShowAdsTimeFreq = 0;
@@ -235,7 +235,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J6_NoAdTriedUnlessAllConditionsHold()
+    public void NoAdTriedUnlessAllConditionsHold()
     {
         int countFreq = GameRoot.InterstitialCountFreq;
         float freq = GameRoot.ShowAdsTimeFreq;
@@ -271,7 +271,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J7_MenuCellsAndAStoppedFling()
+    public void MenuCellsAndAStoppedFling()
     {
         Play();
         Win();
@@ -298,7 +298,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J8_SecondStartGoesOnFromTheWin()
+    public void SecondStartGoesOnFromTheWin()
     {
         Play();
         Tap("BtnShowHint");
@@ -313,7 +313,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J9_SoundsPlayAndStopOnStartAndBack()
+    public void SoundsPlayAndStopOnStartAndBack()
     {
         Play();
         Win();
@@ -325,7 +325,7 @@ public class GameJobsTests : EngineTest
     }
 
     [Fact]
-    public void J10_FindItemsModeUsesGammingUI()
+    public void FindItemsModeUsesGammingUI()
     {
         Play();
         var ui = new GameObject("GammingUI").AddComponent<GammingUI>();

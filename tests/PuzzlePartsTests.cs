@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static PuzzleScene;
 
-// J17-J22: the Spine parts, combine, draw-a-line, scratch-off, select tiles, drag and flash.
+// The Spine parts, combine, draw-a-line, scratch-off, select tiles, drag and flash.
 public class PuzzlePartsTests : EngineTest
 {
     // An object with a SkeletonGraphic and the part T acting on state s.

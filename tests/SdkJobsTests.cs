@@ -1,4 +1,4 @@
-// The SDK's jobs J23-J30, from the Player's Main scene; FakeAds (in no scene) from code.
+// The SDK's jobs, from the Player's Main scene; FakeAds (in no scene) from code.
 using System.Collections.Generic;
 using System.Linq;
 using PELRINO;
