@@ -10,10 +10,10 @@ public class AdsReflection{
         var adsRoot = Type.GetType("AdsMethod.AdsRoot");
         if (adsRoot == null)
             return;
-        var way = adsRoot.GetMethod("InterstitialCloseAddAction");
-        if (way == null)
+        var method = adsRoot.GetMethod("InterstitialCloseAddAction");
+        if (method == null)
             return;
-        way.Invoke(null, new object[] { _callback });
+        method.Invoke(null, new object[] { _callback });
 #endif
 
     }
@@ -25,10 +25,10 @@ public class AdsReflection{
         var adsRoot = Type.GetType("AdsMethod.AdsRoot");
         if (adsRoot == null)
             return;
-        var way = adsRoot.GetMethod("InterstitialCloseRemoveAction");
-        if (way == null)
+        var method = adsRoot.GetMethod("InterstitialCloseRemoveAction");
+        if (method == null)
             return;
-        way.Invoke(null, new object[] { _callback });
+        method.Invoke(null, new object[] { _callback });
 #endif
 
     }
@@ -40,10 +40,10 @@ public class AdsReflection{
         var adsRoot = Type.GetType("AdsMethod.AdsRoot");
         if (adsRoot == null)
             return;
-        var way = adsRoot.GetMethod("RewardCompleteAddAction");
-        if (way == null)
+        var method = adsRoot.GetMethod("RewardCompleteAddAction");
+        if (method == null)
             return;
-        way.Invoke(null, new object[] { _callback });
+        method.Invoke(null, new object[] { _callback });
 #endif
     }
 
@@ -54,10 +54,10 @@ public class AdsReflection{
         var adsRoot = Type.GetType("AdsMethod.AdsRoot");
         if (adsRoot == null)
             return;
-        var way = adsRoot.GetMethod("RewardCompleteRemoveAction");
-        if (way == null)
+        var method = adsRoot.GetMethod("RewardCompleteRemoveAction");
+        if (method == null)
             return;
-        way.Invoke(null, new object[] { _callback });
+        method.Invoke(null, new object[] { _callback });
 #endif
     }
 
@@ -72,17 +72,13 @@ public class AdsReflection{
         return false;
 #else
 
-        bool returnValue = false;
-
         var adsRoot = Type.GetType("AdsMethod.AdsRoot");
         if (adsRoot == null)
             return false;
-        var way = adsRoot.GetMethod("IsAvailableReward");
-        if (way == null)
+        var method = adsRoot.GetMethod("IsAvailableReward");
+        if (method == null)
             return false;
-        returnValue = (bool)way.Invoke(null, null);
-
-        return returnValue;
+        return (bool)method.Invoke(null, null);
 
 #endif
     }
@@ -100,10 +96,10 @@ public class AdsReflection{
         var adsRoot = Type.GetType("AdsMethod.AdsRoot");
         if (adsRoot == null)
             return false;
-        var way = adsRoot.GetMethod("IsAvailableInterstitial");
-        if (way == null)
+        var method = adsRoot.GetMethod("IsAvailableInterstitial");
+        if (method == null)
             return false;
-        returnValue = (bool)way.Invoke(null, null);
+        returnValue = (bool)method.Invoke(null, null);
         UnityEngine.Debug.Log("[isCanShow ----- ]" + returnValue);
         return returnValue;
         
@@ -117,10 +113,10 @@ public class AdsReflection{
         var adsRoot = Type.GetType("AdsMethod.AdsRoot");
         if (adsRoot == null)
             return;
-        var way = adsRoot.GetMethod("ShowInterstitialAds");
-        if (way == null)
+        var method = adsRoot.GetMethod("ShowInterstitialAds");
+        if (method == null)
             return;
-        way.Invoke(null, null);
+        method.Invoke(null, null);
 #endif
     }
 
@@ -131,10 +127,10 @@ public class AdsReflection{
         var adsRoot = Type.GetType("AdsMethod.AdsRoot");
         if (adsRoot == null)
             return;
-        var way = adsRoot.GetMethod("ShowRewardAds");
-        if (way == null)
+        var method = adsRoot.GetMethod("ShowRewardAds");
+        if (method == null)
             return;
-        way.Invoke(null, null);
+        method.Invoke(null, null);
 #endif
     }
 
@@ -148,10 +144,10 @@ public class AdsReflection{
         var adsRoot = Type.GetType("AdsMethod.AdsRoot");
         if (adsRoot == null)
             return;
-        var way = adsRoot.GetMethod("InitAdsSDK");
-        if (way == null)
+        var method = adsRoot.GetMethod("InitAdsSDK");
+        if (method == null)
             return;
-        way.Invoke(null, null);
+        method.Invoke(null, null);
 #endif
     }
 

@@ -119,7 +119,7 @@ namespace PELRINO
         private const string SPLASH_FAILED = "SPLASH_FAILED";
         private const string SPLASH_IMPRESSION = "SPLASH_IMPRESSION";
 
-        private const string BANNER_IM = "BANNER_IMPRESSION";
+        private const string BANNER_IMPRESSION = "BANNER_IMPRESSION";
         private const string BANNER_CLICK = "BANNER_CLICK";
         private const string BANNER_FAILED = "BANNER_FAILED";
 
@@ -210,7 +210,7 @@ namespace PELRINO
                     onSplashImpression?.Invoke();
                     break;
 
-                case BANNER_IM:
+                case BANNER_IMPRESSION:
                     onBannerImpression?.Invoke();
                     break;
                 case BANNER_FAILED:

@@ -142,15 +142,15 @@ namespace PELRINO
         /// The visitor id and the login id go through separate Java methods, and each drops empty
         /// input. SetThinkLogout sends no id at all.
         /// </summary>
-        public static void SetThinkVistorID(string vistorName)
+        public static void SetThinkVistorID(string visitorID)
         {
-            if (string.IsNullOrEmpty(vistorName))
+            if (string.IsNullOrEmpty(visitorID))
             {
                 return;
             }
             if (AnalyitcsInstance != null)
             {
-                AnalyitcsInstance.Call("setThinkingDataVisitorID", vistorName);
+                AnalyitcsInstance.Call("setThinkingDataVisitorID", visitorID);
             }
         }
 

@@ -270,10 +270,10 @@ namespace PELRINO
             string result = "";
             if (commonUtils != null)
             {
-                string _result = commonUtils.CallStatic<string>("getChannelName", new object[] { AndroidManager.GetCurrentlyActivity(), channelKey });
-                if (_result != null)
+                string channelName = commonUtils.CallStatic<string>("getChannelName", new object[] { AndroidManager.GetCurrentlyActivity(), channelKey });
+                if (channelName != null)
                 {
-                    result = _result;
+                    result = channelName;
                 }
             }
             return result;
@@ -307,8 +307,7 @@ namespace PELRINO
         public static string GetLacation()
         {
             // Always returns "CN", and no device lookup is made.
-            string value = "CN";
-            return value;
+            return "CN";
         }
 
         public static string GetSystemLanguage()
