@@ -27,8 +27,8 @@ public class BtnShowHint : YaSingleMono<BtnShowHint>
         if (count <= 0)
             return;
 
-        int _count = PlayerPrefs.GetInt("HintCount",GameRoot.ItemDefaultCount);
-        PlayerPrefs.SetInt("HintCount", _count + count);
+        int storedCount = PlayerPrefs.GetInt("HintCount",GameRoot.ItemDefaultCount);
+        PlayerPrefs.SetInt("HintCount", storedCount + count);
         Refresh();
     }
 

@@ -185,21 +185,21 @@ public class CanvasController : YaSingleMono<CanvasController> {
 		// it; Well done " gives "Find it" and "Well done"; a text with no ';' is all title.
 		var hintTxt = Resources.Load<TextAsset> ("Hints/" + allBrainLevels [realLevelIndex]);
 		if (hintTxt) {
-			string[] _tempStuff = hintTxt.text.Split (';');
-			titleText.text = _tempStuff [0];
-			winText.text = _tempStuff.Length > 1 ? _tempStuff[1].Trim() : "";
+			string[] hintParts = hintTxt.text.Split (';');
+			titleText.text = hintParts [0];
+			winText.text = hintParts.Length > 1 ? hintParts[1].Trim() : "";
 		}
 
-		var tempGo = Resources.Load<GameObject>("BrainLevels/" + allBrainLevels[realLevelIndex]);
-		curLevel = Instantiate (tempGo, curLevelBase);
-		var tempPZG = curLevel.GetComponent<PZG_LevelStartBrain>();
+		var levelPrefab = Resources.Load<GameObject>("BrainLevels/" + allBrainLevels[realLevelIndex]);
+		curLevel = Instantiate (levelPrefab, curLevelBase);
+		var levelStart = curLevel.GetComponent<PZG_LevelStartBrain>();
 		// For a prefab without PZG_LevelStartBrain, the icon is made fully transparent.
-		if (!tempPZG) {
-			toFindIcon.color = new Color(0, 0, 0, 0);
+		if (!levelStart) {
+			toFindIcon.color = Color.clear;
 			toFindIcon.sprite = null;
 		} else {
 			toFindIcon.color = Color.white;
-			toFindIcon.sprite = tempPZG.toFindImg.sprite;
+			toFindIcon.sprite = levelStart.toFindImg.sprite;
 		}
 		// Removes a child left under the icon by the previous level.
 		if (toFindIcon.transform.childCount > 0) {
@@ -208,7 +208,7 @@ public class CanvasController : YaSingleMono<CanvasController> {
 
 		// Drops the prefab reference, then unloads unused assets and forces a collection so the
 		// previous level's resources can be freed.
-		tempGo = null;
+		levelPrefab = null;
 		Resources.UnloadUnusedAssets();
 		GC.Collect();
     }
@@ -249,8 +249,8 @@ public class CanvasController : YaSingleMono<CanvasController> {
 		ShowGameLose (true);
 	}
 
-	public void ShowGameLose(bool b) {
-		StartCoroutine (ShowGameLose2 (b));
+	public void ShowGameLose(bool show) {
+		StartCoroutine (ShowGameLoseRoutine (show));
 	}
 
 	/// <summary>
@@ -258,8 +258,8 @@ public class CanvasController : YaSingleMono<CanvasController> {
 	/// fades in over 0.3 s, blocks input and destroys the level after 0.15 s. Hiding kills any
 	/// running fade first so it cannot raise alpha again.
 	/// </summary>
-	IEnumerator ShowGameLose2(bool b) {
-		if (b) {
+	IEnumerator ShowGameLoseRoutine(bool show) {
+		if (show) {
 			loseUI.DOFade (1f, 0.3f);
 			loseUI.blocksRaycasts = true;
 			if (curLevel) {
@@ -278,8 +278,8 @@ public class CanvasController : YaSingleMono<CanvasController> {
 		pzgCuo.OnCall (null);
 	}
 
-	IEnumerator ShowGameWin(bool b) {
-		if (b) {
+	IEnumerator ShowGameWin(bool show) {
+		if (show) {
 			ShowGameLose (false);
 			toFindIcon.transform.parent.GetComponent<CanvasGroup> ().alpha = 0;
 			winUI.alpha = 1;
@@ -292,7 +292,7 @@ public class CanvasController : YaSingleMono<CanvasController> {
 			winSkeleton.AnimationState.SetAnimation (0, "2", false);
 			winSkeleton.AnimationState.AddAnimation (0, "3", true, 0f);
 			// The coroutine waits until End has fired twice on this animation state.
-			Spine.AnimationState.TrackEntryDelegate onEnd = delegate(Spine.TrackEntry obj) {
+			Spine.AnimationState.TrackEntryDelegate onEnd = delegate(Spine.TrackEntry entry) {
 				count++;
 				if (count > 1) {
 					finish = true;
