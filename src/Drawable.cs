@@ -182,9 +182,9 @@ public class Drawable : PZG_Base {
     {
         // For example, 740 cleared out of 1000 sampled opaque pixels gives 0.74, which is above
         // 0.73 and wins.
-        float tempPer = GetPaintPercent();
-        print("percent: " + tempPer);
-        if(tempPer > finishPercent)
+        float paintPercent = GetPaintPercent();
+        print("percent: " + paintPercent);
+        if(paintPercent > finishPercent)
         {
             print("little game win");
             canPaint = false;
@@ -229,7 +229,7 @@ public class Drawable : PZG_Base {
         for (int x = center_x - pen_thickness; x <= center_x + pen_thickness; x++)
         {
             //Check if the X wraps around the image, so we don't draw pixels on the other side of the image
-            if (x >= (int)drawable_texture.width || x < 0)
+            if (x >= drawable_texture.width || x < 0)
                 continue;
 
             Vector2 pos = new Vector2(center_x, center_y);

@@ -25,13 +25,12 @@ public class PZG_Dop : PZG_Tap
     }
     void StartSimRig()
     {
-        Rigidbody2D _ballRigidBody = ballRigidbody;
-        if(!_ballRigidBody)
+        if(!ballRigidbody)
         {
             return;
         }
-        _ballRigidBody.simulated = true;
-        _ballRigidBody.velocity = Vector3.down * 10;
+        ballRigidbody.simulated = true;
+        ballRigidbody.velocity = Vector3.down * 10;
     }
     bool drawFinish;
     public void DrawFinish()

@@ -31,8 +31,8 @@ public class PZG__Component_SpinePlayOne : PZG__Componnet
         {
             if (forceStopBefore || (skeleton.AnimationState.GetCurrent(0)?.IsComplete ?? true))
             {
-                var keyCallback = skeleton.AnimationState.SetAnimation(0, animName, loop);
-                keyCallback.Complete += a =>
+                var trackEntry = skeleton.AnimationState.SetAnimation(0, animName, loop);
+                trackEntry.Complete += a =>
                 {
                     finish = true;
                 };

@@ -10,11 +10,11 @@ public class PZG__Component_SpineSpeed : PZG__Componnet
 
     float curScale;
 
-    int sigh = 1;
+    int sign = 1;
     void Start()
     {
         if (startScale > finishscale)
-            sigh = -1;
+            sign = -1;
 
         curScale = startScale;
         SetScale(curScale);
@@ -25,7 +25,7 @@ public class PZG__Component_SpineSpeed : PZG__Componnet
        
         curScale += addScale;
 
-        if (sigh > 0)
+        if (sign > 0)
         {
             curScale = Mathf.Min(curScale, finishscale);
         }
@@ -43,9 +43,9 @@ public class PZG__Component_SpineSpeed : PZG__Componnet
 
     private void SetScale(float scale)
     {
-        foreach (var temp in skeletonArr)
+        foreach (var skeleton in skeletonArr)
         {
-            temp.timeScale = scale;
+            skeleton.timeScale = scale;
         }
     }
 }

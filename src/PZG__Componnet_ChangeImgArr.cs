@@ -28,10 +28,10 @@ public class PZG__Componnet_ChangeImgArr : PZG__Componnet
         lastPos = mousePos;
 
         float stay = 0;
-        var tiemSTay = stayDis / temp.Count;
+        var itemStay = stayDis / temp.Count;
         for (int i = 0; i < temp.Count; i++)
         {
-            stay += tiemSTay;
+            stay += itemStay;
 
             if (stay >= addDis || i == temp.Count - 1)
             {

@@ -45,23 +45,23 @@ public class PZG__Componnet_CombineSteps : PZG__Componnet
 
         //1.看是否拖动的图片在组里面
         int index = -1;
-        var com = new List<Image>();
+        var otherGroup = new List<Image>();
         if (combineSprits1.Contains(img.sprite))
         {
-            com = combines2;
+            otherGroup = combines2;
             index = combineSprits1.IndexOf(img.sprite);
         }
 
         else if (combineSprits2.Contains(img.sprite))
         {
-            com = combines1;
+            otherGroup = combines1;
             index = combineSprits2.IndexOf(img.sprite);
         }
 
         if (index < 0)
             return;
 
-        var id = com[index].sprite;
+        var id = otherGroup[index].sprite;
 
         ContactFilter2D contactFilter2D = new ContactFilter2D();
         contactFilter2D.useTriggers = true;

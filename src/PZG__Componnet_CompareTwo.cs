@@ -12,26 +12,26 @@ public class PZG__Componnet_CompareTwo : PZG__Componnet
         if (!gameObj)
             return;
 
-        var p = GetComponent<PZG_Base>();
+        var pzg = GetComponent<PZG_Base>();
 
-        if (p.storeObjs == null)
-            p.storeObjs = new System.Collections.Generic.List<GameObject>();
+        if (pzg.storeObjs == null)
+            pzg.storeObjs = new System.Collections.Generic.List<GameObject>();
 
-        p.storeObjs.Add(gameObj);
+        pzg.storeObjs.Add(gameObj);
 
-        if (p.storeObjs.Count == 1)
+        if (pzg.storeObjs.Count == 1)
         {
             return;
         }
 
         //开始判断两个物体组件是否相同
-        var item1 = p.storeObjs[0].GetComponent<ItemCompare>();
-        var item2 = p.storeObjs[1].GetComponent<ItemCompare>();
+        var item1 = pzg.storeObjs[0].GetComponent<ItemCompare>();
+        var item2 = pzg.storeObjs[1].GetComponent<ItemCompare>();
 
         //如果相同
         if (item1 == item2)
         {
-            p.storeObjs.RemoveAt(1);
+            pzg.storeObjs.RemoveAt(1);
             return;
         }
 
@@ -39,9 +39,9 @@ public class PZG__Componnet_CompareTwo : PZG__Componnet
         {
             //只要不为1
             if (!item2)
-                p.storeObjs.RemoveAt(1);
+                pzg.storeObjs.RemoveAt(1);
             if (!item1)
-                p.storeObjs.RemoveAt(0);
+                pzg.storeObjs.RemoveAt(0);
 
             return;
         }
@@ -52,15 +52,15 @@ public class PZG__Componnet_CompareTwo : PZG__Componnet
         if (c1 == c2)
         {
             print("right");
-            p.OnRight();
+            pzg.OnRight();
         }
         else
         {
             print("wrong");
-            p.OnWrong();
+            pzg.OnWrong();
         }
 
-        p.storeObjs.Clear();
+        pzg.storeObjs.Clear();
 
         Invoke("JudgeWin", .6f);
     }

@@ -41,7 +41,7 @@ public class PZG__Componnet_Drag : PZG__Componnet
 
         if (withOffset)
         {
-            offset = (Vector2)dragObj.position - (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            offset = dragObj.position - Camera.main.ScreenToWorldPoint(Input.mousePosition);
         }
 
         while (true)
@@ -61,8 +61,7 @@ public class PZG__Componnet_Drag : PZG__Componnet
             }
 
             //拖动
-            var newPos = dragObj.position;
-            newPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            var newPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             newPos.z = 0;
 
             //downSide

@@ -17,11 +17,11 @@ public class PZG__Componnet_OnGyro : PZG__Componnet
     IEnumerator JudgeGyro()
     {
         Input.gyro.enabled = true;
-        var pzG_Base = GetComponent<PZG_Base>();
+        var pzg = GetComponent<PZG_Base>();
 
         if (Application.platform == RuntimePlatform.WindowsEditor)
         {
-            pzG_Base.OnCall(gameObject);
+            pzg.OnCall(gameObject);
             yield break;
         }
 
@@ -66,7 +66,7 @@ public class PZG__Componnet_OnGyro : PZG__Componnet
 
         } while (!judge);
 
-        pzG_Base.OnCall(gameObject);
+        pzg.OnCall(gameObject);
 
     }
 }

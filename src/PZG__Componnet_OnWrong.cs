@@ -13,10 +13,10 @@ public class PZG__Componnet_OnWrong : PZG__Componnet
 
         if (callStoreObjs)
         {
-            var a = GetComponent<PZG_Base>().storeObjs;
-            if (a != null)
+            var storeObjs = GetComponent<PZG_Base>().storeObjs;
+            if (storeObjs != null)
             {
-                foreach (var temp in a)
+                foreach (var temp in storeObjs)
                 {
                     temp.GetComponent<PZG_Base>()?.OnWrong();
                 }

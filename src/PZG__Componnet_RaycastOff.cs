@@ -18,10 +18,10 @@ public class PZG__Componnet_RaycastOff : PZG__Componnet
 
             if (temp.transform.childCount > 0)
             {
-                var s = temp.transform.GetChild(0).GetComponent<Image>();
-                if (s)
+                var childImg = temp.transform.GetChild(0).GetComponent<Image>();
+                if (childImg)
                 {
-                    s.raycastTarget = false;
+                    childImg.raycastTarget = false;
                 }
             }
         }

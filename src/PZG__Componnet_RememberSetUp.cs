@@ -20,15 +20,15 @@ public class PZG__Componnet_RememberSetUp : PZG__Componnet
         }
 
         itemArr.Shuffle();
-        var count = 0;
+        var spriteIndex = 0;
 
         for (int i = 0; i + 1 < itemArr.Count; i+=2)
         {
-            SetCompare(itemArr[i], sprites[count]);
-            SetCompare(itemArr[i+1], sprites[count]);
+            SetCompare(itemArr[i], sprites[spriteIndex]);
+            SetCompare(itemArr[i+1], sprites[spriteIndex]);
 
-            if (++count >= sprites.Length)
-                count = 0;
+            if (++spriteIndex >= sprites.Length)
+                spriteIndex = 0;
         }
     }
 

@@ -18,27 +18,25 @@ public class PZG__Componnet_SwapSprite : PZG__Componnet
     public override void ActiveStuff(GameObject gameObj = null)
     {
         base.ActiveStuff();
-        Collider2D mcol = myCol;
         ContactFilter2D filter = new ContactFilter2D();
         filter.useTriggers = true;
         List<Collider2D> cols = new List<Collider2D>();
-        Physics2D.OverlapCollider(mcol, filter, cols);
+        Physics2D.OverlapCollider(myCol, filter, cols);
         foreach (var col in cols)
         {
-            int hits = mcol.OverlapCollider(filter, new Collider2D[] { col });
+            int hits = myCol.OverlapCollider(filter, new Collider2D[] { col });
             if (hits > 0)
             {
-                PZG__Componnet_SwapSprite mySwapSprite = this;
                 PZG__Componnet_SwapSprite otherSwapSprite = col.GetComponent<PZG__Componnet_SwapSprite>();
                 if (otherSwapSprite == null)
                 {
                     continue;
                 }
-                if (mySwapSprite.swapType != otherSwapSprite.swapType)
+                if (swapType != otherSwapSprite.swapType)
                 {
                     continue;
                 }
-                Image mImg = mySwapSprite.myImg;
+                Image mImg = myImg;
                 Image oImg = otherSwapSprite.myImg;
                 Sprite sp = mImg.sprite;
                 mImg.sprite = oImg.sprite;

@@ -31,7 +31,7 @@ public class PZG__Componnet_TargetGetRightSprite : PZG__Componnet
     IEnumerator Doing()
     {
         yield return null;
-        bool yes = true;
+        bool allRight = true;
         List<Sprite> sprites = new List<Sprite>();
         foreach(var t in targetImgs)
         {
@@ -48,7 +48,7 @@ public class PZG__Componnet_TargetGetRightSprite : PZG__Componnet
                 }
                 else
                 {
-                    yes = false;
+                    allRight = false;
                     break;
                 }
             }
@@ -56,12 +56,12 @@ public class PZG__Componnet_TargetGetRightSprite : PZG__Componnet
             {
                 if (sprites[i] != rightSpriteArr[i])
                 {
-                    yes = false;
+                    allRight = false;
                     break;
                 }
             }
         }
-        if (yes)
+        if (allRight)
         {
             GetComponent<PZG_Base>().OnRight();
         }

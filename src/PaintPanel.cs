@@ -87,8 +87,8 @@ public class PaintPanel : YaSingleMono<PaintPanel>, IPointerDownHandler, IPointe
 
     private void CreateColliderLine()
     {
-        List<Vector2> poIns = GetColliderPath(drawPoints);
-        polygonCollider.SetPath(0, poIns.ToArray());
+        List<Vector2> colliderPath = GetColliderPath(drawPoints);
+        polygonCollider.SetPath(0, colliderPath.ToArray());
     }
 
     /// <summary> 随手指画一个点 </summary>

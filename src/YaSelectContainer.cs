@@ -113,9 +113,9 @@ public class YaSelectContainer : MonoBehaviour
     /// <summary>
     /// 设置选择
     /// </summary>
-    public void SetSelect(bool b)
+    public void SetSelect(bool isSelected)
     {
-        selected = b;
+        selected = isSelected;
         Refresh();
     }
 
@@ -134,13 +134,13 @@ public class YaSelectContainer : MonoBehaviour
     /// <summary>
     /// 显示
     /// </summary>
-    private void ShowFrameNoJudge(bool b)
+    private void ShowFrameNoJudge(bool show)
     {
-        if (b)
+        if (show)
         {
             // Only the alpha changes. The Image stays enabled and is fully transparent when
             // hidden.
-            myImg.color = new Color(1, 1, 1, 1);
+            myImg.color = Color.white;
         }
         else
         {
